@@ -1,0 +1,7 @@
+// Replacement for the TestFlight SDK service: prints each checkpoint.
+using UnityEngine;
+
+public static class TestFlightSDK
+{
+	public static void PassCheckpoint(string checkpoint) { Host.Print("Checkpoint: " + checkpoint); }
+}
