@@ -45,6 +45,35 @@ public class PickUpObject : MonoBehaviour {
 		LayerMask layer2 = 1 << PickUpObjectLayerDisabled;
 		// The raycast mask covers both the normal and the disabled pick-up layers.
 		this.layer = layer1 | layer2;
+		
+		// The joint is made once, on a kinematic object of its own, so BreakJoint is safe before any drag.
+		GameObject jointObject = new GameObject("PickUpJoint");
+		jointObject.AddComponent<Rigidbody>().isKinematic = true;
+		if (TypeOfJoint == JointType.Hinge) {
+			this.joint = jointObject.AddComponent<HingeJoint>();
+		} else if (TypeOfJoint == JointType.Fixed) {
+			this.joint = jointObject.AddComponent<FixedJoint>();
+		} else {
+			SpringJoint spring = jointObject.AddComponent<SpringJoint>();
+			spring.spring = Spring;
+			spring.damper = Damper;
+			spring.minDistance = MinDistance;
+			this.joint = spring;
+		}
+	}
+	
+	// A touch that begins on an unlocked pick-up body attaches the joint to it and starts the drag.
+	void Update () {
+		if (Input.touchCount == 0 || Input.GetTouch(0).phase != TouchPhase.Began) {
+			return;
+		}
+		RaycastHit hit;
+		if (!Physics.Raycast(FindCamera().ScreenPointToRay(Input.GetTouch(0).position), out hit, Mathf.Infinity, this.layer) || !hit.rigidbody || IsObjectLocked(hit.rigidbody.gameObject)) {
+			return;
+		}
+		this.joint.transform.position = AttachToCenterOfMass ? hit.rigidbody.worldCenterOfMass : hit.point;
+		this.joint.connectedBody = hit.rigidbody;
+		StartCoroutine(DragObject(hit.distance));
 	}
 	
 	public static PickUpObject getInstance() {

@@ -21,6 +21,35 @@ public class SquidGrab : MonoBehaviour
 	private void Awake()
 	{
 		go = gameObject;
+		
+		// The arm's joint is made once; a grab connects the cargo to it.
+		if (TypeOfJoint == JointType.Hinge) {
+			joint = go.AddComponent<HingeJoint>();
+		}
+		else if (TypeOfJoint == JointType.Fixed) {
+			joint = go.AddComponent<FixedJoint>();
+		}
+		else {
+			SpringJoint spring = go.AddComponent<SpringJoint>();
+			spring.spring = Spring;
+			spring.damper = Damper;
+			spring.minDistance = MinDistance;
+			joint = spring;
+		}
+	}
+	
+	private void OnCollisionEnter(Collision collision)
+	{
+		// Cargo bodies are on the pick-up layers, as InsideBoat counts them.
+		Rigidbody body = collision.rigidbody;
+		if (grabbing || !body || (body.gameObject.layer != 11 && body.gameObject.layer != 12)) {
+			return;
+		}
+		if (UnityEngine.Random.Range(0.0f, 1.0f) < chanceToGrab) {
+			joint.connectedBody = body;
+			grabbing = true;
+			StartCoroutine(LetGo());
+		}
 	}
 	
 	private System.Collections.IEnumerator LetGo()

@@ -371,6 +371,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public List<AnimationState> states = new List<AnimationState>();
+		public bool playAutomatically = true;
 
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 
@@ -398,6 +399,11 @@ namespace UnityEngine
 				s.enabled = false;
 				s.time = 0f;
 			}
+		}
+
+		void Start()
+		{
+			if (playAutomatically) Play();
 		}
 
 		void Update()

@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
 		/// <summary>Builds an asset: objects made in build are kept out of the scene and never woken.</summary>
-		public static T Asset<T>(string path, Func<T> build) where T : Object
+		public static T Asset<T>(Func<T> build, params string[] paths) where T : Object
 		{
 			int first = scene.Count;
 			building++;
@@ -63,7 +63,7 @@ namespace UnityEngine
 				go.isAsset = true;
 				scene.Remove(go);
 			}
-			if (path != null) assets[path] = asset;
+			foreach (string path in paths) assets[path] = asset;
 			return asset;
 		}
 
@@ -376,7 +376,7 @@ namespace UnityEngine
 			{
 				foreach (Behaviour b in Live())
 				{
-					if (b.started) continue;
+					if (b.started || !b || !b.enabled || !b.gameObject.activeInHierarchy) continue;
 					b.started = true;
 					Call(b, "Start", null);
 				}
