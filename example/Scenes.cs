@@ -111,7 +111,7 @@ public static class Scenes
 		}
 
 		GameObject credits = Panel("Credits Panel", ui, "Credits Items", Hidden, Shown, out items);
-		Label("Credits Text", items, "CREDITS_TEXT", 0f, 100f);
+		Label("Credits Text", items, "CREDITS_TEXT", 0f, 100f).gameObject.AddComponent<GUIUpdateLabelLocalisation>();
 		GoBack(Button("Button - Credits Back", items, "BACK", -400f, -300f, true));
 		ChangeState(Button("Button - Credits Play", items, "MENU_PLAY", 400f, -300f, true), GameManager.StateName.LevelSelect);
 
