@@ -50,7 +50,7 @@ public static class Scenes
 	static readonly Vector3 Shown = Vector3.zero, Hidden = new Vector3(0f, -1000f, 0f);
 
 	/// <summary>Main_Menu; with editor, Level_Editor: the same game plus the texture loader, LevelEditor and LevelLoader.</summary>
-	static void Game(bool editor)
+	public static void Game(bool editor)
 	{
 		GameObject camera = MainCamera();
 		CameraFollow follow = Add<CameraFollow>(camera, f => f.targetHeightOffset = 3.2f);
@@ -305,7 +305,8 @@ public static class Scenes
 			Add<GUIControlSound>(Obj("Sound Setting - " + category, null), s => { s.AudioCategoryName = category; s.IsSlider = false; s.IsGlobalSettingReader = true; });
 		}
 
-		GameObject generator = Obj("Level Generator", null);
+		// At z 10 the wave, 10 in front of its generator, lies on the cargo's plane.
+		GameObject generator = Obj("Level Generator", null, 0f, 0f, 10f);
 		Add<LevelGenerator>(generator, l =>
 		{
 			l.GameRoot = gameRoot;

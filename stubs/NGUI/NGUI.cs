@@ -150,7 +150,7 @@ public abstract class UITweener : MonoBehaviour
 		lastTime = now;
 		if (now < beginAt) return;
 		factor += direction * (duration > 0f ? step / duration : 1f);
-		if (factor < 1f && factor > 0f)
+		if (direction > 0f ? factor < 1f : factor > 0f)
 		{
 			Apply(factor);
 			return;

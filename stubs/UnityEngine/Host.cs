@@ -437,7 +437,7 @@ namespace UnityEngine
 		/// <summary>Clears the scene, the assets, the scenes, time, input and what was printed.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in scene.ToArray()) go.destroyed = true;
+			foreach (GameObject go in SceneObjects().Where(g => ReferenceEquals(g.transform.parent, null))) DestroyNow(go);
 			scene.Clear();
 			destroyQueue.Clear();
 			scenes.Clear();
