@@ -74,7 +74,9 @@ public static class Scenes
 
 		GameObject items;
 		GameObject background = Obj("Background Panel", ui);
-		Add<ResizeWidth>(Sprite("Background", background, "Background").gameObject);
+		GameObject backdrop = Sprite("Background", background, "Background").gameObject;
+		backdrop.transform.localScale = new Vector3(3f, 1f, 1f);
+		Add<ResizeWidth>(backdrop);
 		Add<UITiledSprite>(Obj("Background Tile", background), s => s.spriteName = "Paper");
 
 		GameObject mainMenu = Panel("Main Menu Panel", ui, "Main Menu Items", Shown, Hidden, out items);
@@ -128,7 +130,6 @@ public static class Scenes
 			v.topLeft = Obj("Viewport Top Left", levelSelect, -512f, 384f).transform;
 			v.bottomRight = Obj("Viewport Bottom Right", levelSelect, 512f, -384f).transform;
 		});
-		viewport.GetComponent<Camera>().orthographicSize = 1f;
 
 		GameObject levelLoader = Obj("Level Button Loader", ui);
 		GameObject left = Button("Button - Page Left", levelSelectItems, "<", -470f, 77f);

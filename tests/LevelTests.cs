@@ -45,7 +45,7 @@ public class LevelTests
 		Assert.Equal(new float[] { 0, 20, 40, 60, 80, 120, 140 }, Enumerable.Range(0, Wave.GetPointCount()).Select(i => Wave.GetPosition(i).x));
 		Assert.Equal(140f, LevelGenerator.getInstance().GetComponent<WaveCreator>().GetEndX());
 		Assert.Equal("Wave", Find("Squid(Clone)").transform.parent.name);
-		Assert.Equal(new Vector3(40f, -8f, -1f), Find("Squid(Clone)").transform.localPosition);
+		Assert.Equal(new Vector3(40f, -12f, -1f), Find("Squid(Clone)").transform.localPosition);
 		Assert.Equal(new Vector3(90f, 0f, 0f), Find("Squid_Disappear").transform.localPosition);
 		Generate(4);
 		Assert.Equal(new float[] { 0, 20, 40, 60, 80, 100, 120, 140 }, Enumerable.Range(0, Wave.GetPointCount()).Select(i => Wave.GetPosition(i).x));

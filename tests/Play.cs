@@ -70,7 +70,8 @@ public static class Play
 		{
 			GameObject button = Find("Button - Manifest - " + cargo + "(Clone)");
 			int count = button == null ? 0 : int.Parse(button.GetComponentInChildren<UILabel>().text.Substring(2));
-			for (int i = 1; i <= count; i++) Load(cargo, i);
+			int landed = Enumerable.Range(1, 10).Count(i => Find(cargo + "(Clone)", i) != null);
+			for (int i = 1; i <= count; i++) Load(cargo, landed + i);
 		}
 	}
 

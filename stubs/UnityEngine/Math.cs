@@ -94,8 +94,9 @@ namespace UnityEngine
 
 		static float Wrap(double radians)
 		{
-			float d = (float)(radians * 180.0 / Math.PI);
-			return d < 0f ? d + 360f : d;
+			double d = radians * 180.0 / Math.PI;
+			float f = (float)(d < 0.0 ? d + 360.0 : d);
+			return f >= 360f ? 0f : f;
 		}
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
