@@ -74,7 +74,7 @@ public static class Commands
 				default: Host.Print("Unknown command: " + w[0]); break;
 			}
 		}
-		catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException)
+		catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
 		{
 			Host.Print("Can't " + line.Trim() + ": " + e.Message);
 		}

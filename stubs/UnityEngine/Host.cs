@@ -91,11 +91,8 @@ namespace UnityEngine
 			Wake(created, false);
 		}
 
-		internal static void RequestLoad(string name)
-		{
-			if (FrameRunning) levelToLoad = name;
-			else LoadScene(name);
-		}
+		/// <summary>The scene is loaded at the end of the frame, the next one if none is running.</summary>
+		internal static void RequestLoad(string name) { levelToLoad = name; }
 
 		// ---- waking ----
 
@@ -363,12 +360,9 @@ namespace UnityEngine
 
 		// ---- the frame ----
 
-		static bool FrameRunning;
-
 		/// <summary>One frame of 1/60 s: Start, FixedUpdate, Update, Invoke and coroutines, LateUpdate, OnGUI, destroys.</summary>
 		public static void Step()
 		{
-			FrameRunning = true;
 			FrameCount++;
 			Time.Advance(1f / 60f);
 			Input.BeginFrame();
@@ -402,7 +396,6 @@ namespace UnityEngine
 			}
 			finally
 			{
-				FrameRunning = false;
 				GUI.EndFrame();
 				Input.EndFrame();
 			}
