@@ -105,9 +105,10 @@ public static class Scenes
 			GameObject slider = Obj("Slider - " + category, sound, 0f, 100f - i * 100f);
 			Add<UISlider>(slider);
 			Add<GUIControlSound>(slider, s => s.AudioCategoryName = category);
-			GameObject mute = Button("Button - Mute " + category, sound, string.Empty, 250f, 100f - i * 100f);
-			Object.DestroyImmediate(mute.transform.Find("Background").GetComponent<UISprite>());
-			Add<UISlicedSprite>(mute.transform.Find("Background").gameObject, s => s.spriteName = "Button_Background");
+			GameObject mute = Obj("Button - Mute " + category, sound, 250f, 100f - i * 100f);
+			Add<UIButton>(mute);
+			Add<BoxCollider>(mute, b => b.size = new Vector3(80f, 80f, 1f));
+			Add<UISlicedSprite>(Obj("Background", mute), s => s.spriteName = "Button_Background");
 			Sprite("Icon", mute, "Speaker");
 			Add<GUIControlSound>(mute, s => { s.AudioCategoryName = category; s.IsSlider = false; s.IsButton = true; });
 		}

@@ -10,7 +10,6 @@ public static class AudioController
 	static readonly Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
 
 	public static string CurrentMusic { get; private set; }
-	public static IEnumerable<string> Playing { get { return playing; } }
 
 	public static void Play(string audioID) { Play(audioID, 1f, 0f, 0f); }
 	public static void Play(string audioID, float volume) { Play(audioID, volume, 0f, 0f); }

@@ -27,14 +27,12 @@ public class UIAtlas : MonoBehaviour
 public class UILabel : UIWidget
 {
 	public string text = string.Empty;
-	public UIFont font;
 }
 
 public class UISprite : UIWidget
 {
 	public enum Type { Simple, Sliced, Tiled, Filled }
 
-	public UIAtlas atlas;
 	public string spriteName = string.Empty;
 
 	public virtual Type type { get { return Type.Simple; } set { } }

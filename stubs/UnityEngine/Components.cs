@@ -9,10 +9,8 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		/// <summary>The active camera tagged MainCamera.</summary>
@@ -117,12 +115,6 @@ namespace UnityEngine
 		public bool isTrigger;
 		public PhysicMaterial sharedMaterial;
 
-		public PhysicMaterial material
-		{
-			get { return sharedMaterial ?? (sharedMaterial = new PhysicMaterial()); }
-			set { sharedMaterial = value; }
-		}
-
 		/// <summary>The rigidbody on this object or the nearest parent.</summary>
 		public Rigidbody attachedRigidbody
 		{
@@ -187,8 +179,6 @@ namespace UnityEngine
 		protected override Bounds LocalBounds { get { return sharedMesh != null ? sharedMesh.bounds : base.LocalBounds; } }
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	/// <summary>Keeps its values; forces change its velocity, nothing moves.</summary>
 	public class Rigidbody : Component
 	{
@@ -198,21 +188,18 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public Vector3 centerOfMass;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		/// <summary>A force over one physics step.</summary>
+		public void AddForce(Vector3 force) { AddImpulse(force * Time.fixedDeltaTime); }
 
-		public void AddForce(Vector3 force, ForceMode mode)
+		void AddImpulse(Vector3 impulse)
 		{
-			if (isKinematic) return;
-			bool impulse = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange;
-			bool massless = mode == ForceMode.Acceleration || mode == ForceMode.VelocityChange;
-			velocity += force * (impulse ? 1f : Time.fixedDeltaTime) / (massless ? 1f : mass);
+			if (!isKinematic) velocity += impulse / mass;
 		}
 
 		/// <summary>A push away from the centre, fading to none at the radius.</summary>
@@ -223,7 +210,7 @@ namespace UnityEngine
 			float distance = Vector3.Distance(worldCenterOfMass, explosionPosition);
 			if (radius > 0f && distance > radius) return;
 			float falloff = radius > 0f ? 1f - distance / radius : 1f;
-			AddForce(away.normalized * force * falloff, ForceMode.Impulse);
+			AddImpulse(away.normalized * force * falloff);
 		}
 	}
 
@@ -241,7 +228,6 @@ namespace UnityEngine
 		public float spring = 2f;
 		public float damper = 0.2f;
 		public float minDistance;
-		public float maxDistance;
 	}
 
 	public class Collision
@@ -374,8 +360,6 @@ namespace UnityEngine
 		public bool playAutomatically = true;
 
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
-
-		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{

@@ -169,13 +169,9 @@ namespace UnityEngine
 			{
 				if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
 			}
-			copy.transform.localPosition = original.transform.position;
-			copy.transform.localRotation = original.transform.rotation;
-			if (pose.HasValue)
-			{
-				copy.transform.localPosition = pose.Value.position;
-				copy.transform.localRotation = pose.Value.rotation;
-			}
+			Pose at = pose ?? new Pose { position = original.transform.position, rotation = original.transform.rotation };
+			copy.transform.localPosition = at.position;
+			copy.transform.localRotation = at.rotation;
 			if (building == 0) Wake(Hierarchy(copy).ToArray(), true);
 			return copy;
 		}

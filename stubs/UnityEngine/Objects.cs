@@ -24,8 +24,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name; }
 
-		internal object ShallowCopy() { return MemberwiseClone(); }
-
 		public static void Destroy(Object o) { Host.DestroyAtEndOfFrame(o); }
 		public static void DestroyImmediate(Object o) { Host.DestroyNow(o); }
 
@@ -275,8 +273,6 @@ namespace UnityEngine
 		static float Divide(float a, float b) { return b == 0f ? a : a / b; }
 
 		public Transform root { get { return ReferenceEquals(parentValue, null) ? this : parentValue.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 position
@@ -290,8 +286,6 @@ namespace UnityEngine
 			get { return ReferenceEquals(parentValue, null) ? localRotation : parentValue.rotation * localRotation; }
 			set { localRotation = ReferenceEquals(parentValue, null) ? value : Quaternion.Inverse(parentValue.rotation) * value; }
 		}
-
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 lossyScale
 		{
@@ -357,8 +351,6 @@ namespace UnityEngine
 			Host.Advance(r);
 			return new Coroutine();
 		}
-
-		public void StopAllCoroutines() { routines.Clear(); }
 
 		/// <summary>Calls the method by name after the delay, in scaled time.</summary>
 		public void Invoke(string methodName, float time)

@@ -38,7 +38,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -98,7 +97,7 @@ namespace UnityEngine
 		public static Touch GetTouch(int index)
 		{
 			if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
-			return new Touch { fingerId = 0, position = fingerPosition, phase = phase };
+			return new Touch { position = fingerPosition, phase = phase };
 		}
 
 		public static Vector3 mousePosition { get { return fingerPosition; } }
@@ -119,18 +118,13 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform
-	{
-		OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor = 7,
-		IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
-	}
+	public enum RuntimePlatform { OSXEditor, OSXWebPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
 		/// <summary>A desktop player, not the editor.</summary>
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isEditor { get { return false; } }
-		public static string loadedLevelName { get { return Host.LoadedLevel; } }
 
 		public static void Quit()
 		{
@@ -238,7 +232,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
 		public static void SetString(string key, string value) { Set(key, value.Replace('\n', ' ')); }
-		public static bool HasKey(string key) { return Get(key) != null; }
 
 		public static void Save()
 		{
