@@ -120,7 +120,7 @@ public static class Scenes
 
 		GameObject levelSelect = Panel("Level Select Panel", ui, "Level Select Items", Shown, Hidden, out items);
 		GameObject levelSelectItems = items;
-		Label("Level Select Heading", levelSelectItems, "LEVEL_SELECT", 0f, 330f);
+		Label("Level Select Heading", levelSelectItems, "LEVEL_SELECT", 0f, 330f).gameObject.AddComponent<GUIUpdateLabelLocalisation>();
 		GoBack(Button("Button - Level Select Back", levelSelectItems, "BACK", -420f, 300f, true));
 		GameObject strip = Obj("Level Strip", levelSelect, 1920f, 0f);
 		Slide(strip, new Vector3(1920f, 0f, 0f), Vector3.zero);

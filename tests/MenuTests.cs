@@ -114,6 +114,7 @@ public class MenuTests
 	{
 		Start("Loader_Scene", "Level_Initialized\t1", "Level01_Score\t50", "Level01_Bells\t3");
 		Run("wait 1", "click \"Button - Play\"", "wait 1");
+		Assert.True(!Active("Button - Page Left") && Active("Button - Page Right"));
 		Assert.Equal(3, LevelButton(1).GetNumberOfBells());
 		Assert.True(LevelButton(1).transform.Find("Gold Bell 3").gameObject.activeSelf);
 		Assert.False(LevelButton(1).transform.Find("Gold Bell 4").gameObject.activeSelf);
@@ -130,6 +131,8 @@ public class MenuTests
 		Run("click \"Button - Page Left\"", "wait 1");
 		Assert.Equal(1, GUILevelButtonLoader.getInstance().GetCurrentPage());
 		Assert.Equal(0f, Find("Level Strip").transform.localPosition.x, 1);
+		Run("click \"Button - Level Select Back\"", "wait 1", "click \"Button - Play\"", "wait 1");
+		Assert.True(!Active("Button - Page Left") && Active("Button - Page Right"));
 
 		// A change from iCloud re-reads the saves: level 3 scored, so level 4 opens.
 		PlayerPrefs.SetInt("Level03_Score", 40);

@@ -195,11 +195,9 @@ public class TweenColor : UITweener
 
 public static class NGUITools
 {
-	/// <summary>Sets the object and all its children; a null object does nothing.</summary>
+	/// <summary>Sets the object alone: its children keep their own state. A null object does nothing.</summary>
 	public static void SetActive(GameObject go, bool state)
 	{
-		if (go == null) return;
-		foreach (Transform child in go.transform) SetActive(child.gameObject, state);
-		go.SetActive(state);
+		if (go != null) go.SetActive(state);
 	}
 }
