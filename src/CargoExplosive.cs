@@ -27,8 +27,8 @@ public class CargoExplosive : MonoBehaviour
 	
 	void OnCollisionEnter(Collision collision)
 	{
-		// Impacts before the game starts never trigger it.
-		if (GameManager.getInstance().HasStarted())
+		// Impacts before the game starts, or after it has already exploded, never trigger it.
+		if (!doDestroy && GameManager.getInstance().HasStarted())
 		{
 			if (collision.relativeVelocity.magnitude > MaxSafeCollisionVelocity)
 			{

@@ -13,6 +13,6 @@ public class CutsceneTestPlay : MonoBehaviour
 		
 		// Fails if CutsceneObject has no clip with this name. The speed is set before Play.
 		anim[CutsceneAnimationName].speed = CutsceneSpeed;
-		anim.Play();
+		anim.Play(CutsceneAnimationName);
 	}
 }

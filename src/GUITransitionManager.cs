@@ -276,8 +276,9 @@ public class GUITransitionManager : MonoBehaviour
 			
 			tweenDelay.delay = 0;
 
-			// Reset before Play(true) restarts these from "from", whatever direction they last
-			// ran.
+			// Play(true), Reset, Play(true) restarts these from "from", whatever direction they
+			// last ran.
+			tweenDelay.Play(true);
 			tweenDelay.Reset();
 			tweenDelay.Play(true);
 		}
@@ -714,8 +715,8 @@ public class GUITransitionManager : MonoBehaviour
 			
 			tweenDelay.delay = 0;
 			
-			tweenDelay.from = new Vector3(1920, tweenDelay.transform.localPosition.y, tweenDelay.transform.localPosition.z);
-			tweenDelay.to = new Vector3((GUILevelButtonLoader.getInstance().GetCurrentPage() - 1)  * -1920, tweenDelay.transform.localPosition.y, tweenDelay.transform.localPosition.z);
+			tweenDelay.from = new Vector3(tweenDelay.transform.localPosition.x, tweenDelay.transform.localPosition.y, tweenDelay.transform.localPosition.z);
+			tweenDelay.to = new Vector3(1920, tweenDelay.transform.localPosition.y, tweenDelay.transform.localPosition.z);
 			tweenDelay.Reset();
 			
 			tweenDelay.Play(true);

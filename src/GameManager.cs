@@ -1214,7 +1214,7 @@ public class GameManager : MonoBehaviour
 		// CutsceneSpeeds is indexed by cutscene number minus 1, so it needs an entry for every
 		// cutscene shown.
 		cutAnim["Cutscene_" + cutsceneNumber].speed = this.CutsceneSpeeds[cutsceneNumber - 1];
-		cutAnim.Play();
+		cutAnim.Play("Cutscene_" + cutsceneNumber);
 	}
 	
 	public void finishCutscene()

@@ -84,8 +84,8 @@ public class InsideBoat : MonoBehaviour
 			CargoCompositeSub cargoSub = go.GetComponent<CargoCompositeSub>();
 			if(cargoSub == null)
 			{
-				insideObjects.Remove(go);
-				GameManager.getInstance().cargoLeftBoat(go);
+				if(insideObjects.Remove(go))
+					GameManager.getInstance().cargoLeftBoat(go);
 			}
 			else
 			{
@@ -103,9 +103,8 @@ public class InsideBoat : MonoBehaviour
 					}
 				}
 				
-				if(!stillExists)
+				if(!stillExists && insideObjects.Remove(cargoSub.MasterObject.gameObject))
 				{
-					insideObjects.Remove(cargoSub.MasterObject.gameObject);
 					GameManager.getInstance().cargoLeftBoat(cargoSub.MasterObject.gameObject);
 				}
 			}

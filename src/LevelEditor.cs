@@ -283,19 +283,19 @@ public class LevelEditor : MonoBehaviour {
         float distance = 1000000000;
         RageSpline prevativeControl = activeControl;
         for (int i = 0; i < rageSpline.GetPointCount(); i++) {
-            if ((controls[i].controlPoint.transform.position - position).magnitude < distance && controls[i].controlPoint.gameObject.activeSelf) {
+            if ((controls[i].controlPoint.transform.position - position).magnitude < distance && controls[i].controlPoint.gameObject.activeInHierarchy) {
                 distance = (controls[i].controlPoint.transform.position - position).magnitude;
                 activeControlPointIndex = i;
                 activeControlType = ControlType.Point;
                 activeControl = controls[i].controlPoint;
             }
-            if ((controls[i].inControlPoint.transform.position - position).magnitude < distance && controls[i].inControlPoint.gameObject.activeSelf) {
+            if ((controls[i].inControlPoint.transform.position - position).magnitude < distance && controls[i].inControlPoint.gameObject.activeInHierarchy) {
                 distance = (controls[i].inControlPoint.transform.position - position).magnitude;
                 activeControlPointIndex = i;
                 activeControlType = ControlType.InCtrl;
                 activeControl = controls[i].inControlPoint;
             }
-            if ((controls[i].outControlPoint.transform.position - position).magnitude < distance && controls[i].outControlPoint.gameObject.activeSelf) {
+            if ((controls[i].outControlPoint.transform.position - position).magnitude < distance && controls[i].outControlPoint.gameObject.activeInHierarchy) {
                 distance = (controls[i].outControlPoint.transform.position - position).magnitude;
                 activeControlPointIndex = i;
                 activeControlType = ControlType.OutCtrl;

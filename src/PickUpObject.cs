@@ -140,7 +140,7 @@ public class PickUpObject : MonoBehaviour {
 			rigid.useGravity = false;
 			rigid.transform.gameObject.layer = PickUpObjectLayerDisabled;
 		} else {
-			if (cargo.transform.parent.name != "Helium(Clone)") {
+			if (cargo.transform.parent == null || cargo.transform.parent.name != "Helium(Clone)") {
 				rigid.useGravity = true;
 			}
 			rigid.transform.gameObject.layer = PickUpObjectLayer;

@@ -31,8 +31,8 @@ public class SetSize : MonoBehaviour
 		//		special case, scaling is not supported natively
 		if(UseScaleMethod)
 		{	//	SCALE THE XZY OF TARGET DIRECTLY
-			// Applied before and independently of the sprite branch, so a sprite with
-			// UseScaleMethod set is scaled twice.
+			// The transform scale already sizes a sprite and its colliders, so the sprite branch
+			// below then leaves their own sizes alone.
 			Vector3 targetScale = new Vector3(transform.localScale.x*screenScale,
 												transform.localScale.y*screenScale,
 												transform.localScale.z*screenScale);
@@ -45,8 +45,11 @@ public class SetSize : MonoBehaviour
 			// customSize must be on for the new width and height to take effect instead of the
 			// texture size.
 			sprite.customSize = true;
-			sprite.width = sprite.width*screenScale;
-			sprite.height = sprite.height*screenScale;
+			if(!UseScaleMethod)
+			{
+				sprite.width = sprite.width*screenScale;
+				sprite.height = sprite.height*screenScale;
+			}
 			
 			if(ScalePosition)
 			{
@@ -56,7 +59,7 @@ public class SetSize : MonoBehaviour
 			}
 			
 			//	fix the colliders, if there are any
-			if(boxCollider.Length>0)
+			if(boxCollider.Length>0 && !UseScaleMethod)
 			{
 				foreach(BoxCollider b in boxCollider)
 				{
@@ -65,13 +68,13 @@ public class SetSize : MonoBehaviour
 				}
 			}
             // do the sphere collider too
-			if(sphereCollider!=null)
+			if(sphereCollider!=null && !UseScaleMethod)
 			{
                     sphereCollider.radius = sphereCollider.radius*screenScale;
                     sphereCollider.center = sphereCollider.center*screenScale;
 			}
             // do the capsule collider too
-			if(capsuleCollider!=null)
+			if(capsuleCollider!=null && !UseScaleMethod)
 			{
                     capsuleCollider.radius = capsuleCollider.radius*screenScale;
                     capsuleCollider.height = capsuleCollider.height*screenScale;
@@ -89,15 +92,14 @@ public class SetSize : MonoBehaviour
 			{
         		b.size = b.size*screenScale;
         		b.center = b.center*screenScale;
-				// This sits inside the loop, so the position is scaled once per box collider
-				// found.
-				if(ScalePosition)
-				{
-					Vector3 targetPos = transform.localPosition;
-					
-					transform.localPosition = new Vector3(targetPos.x*screenScale, targetPos.y*screenScale, targetPos.z);
-				}
-			
+			}
+			// Outside the loop, so the position is scaled once however many box colliders
+			// there are.
+			if(ScalePosition)
+			{
+				Vector3 targetPos = transform.localPosition;
+				
+				transform.localPosition = new Vector3(targetPos.x*screenScale, targetPos.y*screenScale, targetPos.z);
 			}
 		}
         else if(capsuleCollider!=null)

@@ -74,7 +74,7 @@ public class ShowTouchOverlay : MonoBehaviour
 		}
 		
 		//	THIS ONLY WORKS FOR *MOBILE* EVRIYTHING
-		if (Input.touchCount == 0 || Input.GetTouch(0).phase != TouchPhase.Began) {
+		if (Input.touchCount == 0 || Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled) {
 			currentlyTouching = false;
 		}
 		else {

@@ -27,6 +27,7 @@ public class LevelTests
 		Assert.Equal(74f / 255f, LevelGenerator.getInstance().BackgroundGradientMid.fillColor1.r, 3);
 		Assert.Equal(8, Wave.GetPointCount());
 		Assert.Equal(1, Host.Output.Count(l => l == "Checkpoint: Level 02 - Started"));
+		Assert.Equal(1920f, Get<GUITransitionManager>("GUI Transition Manager").LevelSelectItemsToMoveDelay[0].transform.localPosition.x);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -183,6 +184,10 @@ public class LevelTests
 		Run("leave Wave Animal(Clone)");
 		Assert.False(PickUpObject.getInstance().IsObjectLocked(Find("Animal(Clone)")));
 		Assert.True(Find("Animal(Clone)").GetComponent<Rigidbody>().useGravity);
+		Find("Animal(Clone)").transform.parent = null;
+		Run("enter Wave Animal(Clone)", "leave Wave Animal(Clone)");
+		Assert.True(Find("Animal(Clone)").GetComponent<Rigidbody>().useGravity);
+		Assert.Empty(Host.Errors);
 
 		Run("click \"Button - Embark\"", "wait 7");
 		Assert.Equal("X 4", Text("Multiplier Label"));

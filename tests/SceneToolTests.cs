@@ -23,8 +23,8 @@ public class SceneToolTests
 		Run("click \"Button - Play\"", "wait 1");
 		Assert.Equal(1f, Get<Camera>("Level Select Viewport").orthographicSize, 3);
 
-		Run("touch 100 120", "wait 0.1");
-		Assert.Equal(new Vector3(100f, 120f, 0f), Find("Touch Finger").transform.localPosition);
+		Run("touch 100 120", "wait 0.5", "drag 300 200", "wait 0.1");
+		Assert.Equal(new Vector3(300f, 200f, 0f), Find("Touch Finger").transform.localPosition);
 		Run("release", "wait 1");
 		Assert.Null(Find("Touch Finger"));
 
@@ -33,6 +33,14 @@ public class SceneToolTests
 		Run("wait 1");
 		Assert.True(Find("Rain").GetComponent<Renderer>().material.mainTextureOffset.y < -0.5f);
 		Assert.True(Camera.main.transform.position.y > 1f);
+
+		GameObject sized = new GameObject("Sized");
+		sized.SetActive(false);
+		sized.transform.localPosition = new Vector3(3f, 3f, 0f);
+		for (int i = 0; i < 2; i++) new GameObject("Part").AddComponent<BoxCollider>().transform.parent = sized.transform;
+		sized.AddComponent<SetSize>().ScalePosition = true;
+		sized.SetActive(true);
+		Assert.Equal(3f * 2f * Camera.main.orthographicSize / 768f, sized.transform.localPosition.x, 4);
 
 		try
 		{
@@ -96,6 +104,9 @@ public class SceneToolTests
 
 		Run("gui \"Toggle Point Controls\"", "wait 0.1");
 		Assert.False(Active("ControlSet2"));
+		at = Camera.main.WorldToScreenPoint(spline.GetPositionWorldSpace(3));
+		Run("touch " + at.x + " " + at.y, "wait 0.1", "drag " + (at.x + 50f) + " " + (at.y + 30f), "wait 0.1", "release", "wait 0.1");
+		Assert.Equal(to.x, wc.wavePoints[3].PointX, 2);
 		Run("gui \"Toggle Point Controls\"", "wait 0.1");
 		Assert.True(Active("ControlSet2") && !Active("ControlSet1"));
 		Assert.Empty(Host.Errors);

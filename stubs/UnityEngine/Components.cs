@@ -368,11 +368,17 @@ namespace UnityEngine
 
 		public bool Play()
 		{
-			if (states.Count == 0) return false;
+			return states.Count > 0 && Play(states[0].name);
+		}
+
+		public bool Play(string name)
+		{
+			AnimationState state = this[name];
+			if (state == null) return false;
 			Stop();
-			states[0].enabled = true;
-			states[0].time = 0f;
-			Fire(states[0], -1f, 0f);
+			state.enabled = true;
+			state.time = 0f;
+			Fire(state, -1f, 0f);
 			return true;
 		}
 
