@@ -24,7 +24,7 @@ public class CargoTests
 		Run("click \"Button - Embark\"", "wait 1", "hit Dynamite(Clone) 10", "wait 0.1");
 		Assert.Equal(0, Count("play Dynamite_Bang"));
 		float before = Body("Box(Clone)").velocity.y;
-		Run("hit Dynamite(Clone) 10.5", "hit Dynamite(Clone) 10.5");
+		Run("hit Dynamite(Clone) 10.5");
 		Assert.Equal(1, Count("play Dynamite_Bang"));
 		Assert.NotNull(Find("Explosion(Clone)"));
 		Assert.True(Body("Box(Clone)").velocity.y - before > 50f);

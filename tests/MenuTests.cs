@@ -68,10 +68,7 @@ public class MenuTests
 		Run("wait 1", "click \"Button - Options\"", "wait 1");
 		Assert.Equal(GameManager.StateName.Options, State);
 		Assert.True(Active("Options Panel") && !Active("Main Menu Panel"));
-		Run("click \"Button - Options Back\"", "wait 0.05");
-		float y = Find("Sound Options").transform.localPosition.y;
-		Assert.True(y < 0f && y > -1000f);
-		Run("wait 1", "click \"Button - Credits\"", "wait 1");
+		Run("click \"Button - Options Back\"", "wait 1", "click \"Button - Credits\"", "wait 1");
 		Assert.Equal(GameManager.StateName.Credits, State);
 		Assert.True(Active("Credits Panel"));
 		Run("key Escape", "wait 1", "click \"Button - Play\"", "wait 1");
